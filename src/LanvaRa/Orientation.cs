@@ -1,0 +1,12 @@
+namespace LanvaRa
+{
+    /// <summary>
+    /// Current screen orientation; Unknown covers any other state.
+    /// </summary>
+    public enum Orientation
+    {
+        Landscape,
+        Portrait,
+        Unknown
+    }
+}
