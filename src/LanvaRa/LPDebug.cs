@@ -1,6 +1,7 @@
 using System.Diagnostics;
 
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace LanvaRa
 {

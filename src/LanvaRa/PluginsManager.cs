@@ -456,7 +456,7 @@ namespace LanvaRa
                     // used only when the screen is wide enough in dp to hold it.
                     return AdSize.SmartBanner;
                 }
-                else if (DeviceInfo.ScreenType == ScreenType.Small)
+                else if (DeviceInfo.ScreenType == ScreenType.Phone)
                 {
                     return AdSize.Banner;
                 }

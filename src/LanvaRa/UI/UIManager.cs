@@ -98,8 +98,8 @@ namespace LanvaRa.UI
 				return;
 			}
 
-			// An exclusive window first closes the top window, unless only the main page is open.
-			if (window.Mode == WindowMode.Exclusive && _activeWindows.Count > 0)
+			// A fullscreen window first closes the top window, unless only the main page is open.
+			if (window.Mode == WindowMode.Fullscreen && _activeWindows.Count > 0)
 			{
 				CloseActiveWindow();
 			}

@@ -364,6 +364,7 @@ namespace LanvaRa.Solitaire.Spider
             _dealOneSetPos.transform.position = deckPos.DealOneDeckPos;
             _dealDeckPlaceController.transform.position = deckPos.DealDeckPos;
             _winDeckPlaceManager.transform.position = deckPos.WinDeckPos;
+            OnResize();
 
             if (OnChangedScreenMode != null)
             {
@@ -739,7 +740,7 @@ namespace LanvaRa.Solitaire.Spider
             {
                 {"action", "GameWin" }
             });
-            SingletonMonoBehaviour<PluginsManager>.Instance.LogFacebookLevelAchieved();
+            SingletonMonoBehaviour<PluginsManager>.Instance.LogFacebookLevelAchieved((int)_suitCountMode);
 
             // An interstitial ad is preloaded only when no rating prompt is due, so the two are
             // not both shown after a win.
