@@ -57,11 +57,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// True while a coroutine waits a frame, the end of a frame, or scaled seconds that end within horizon.
+        /// True while a scene waits to load, or a coroutine waits a frame, the end of a frame, or scaled seconds that end within horizon.
         /// </summary>
         public static bool HasPendingWork(float horizon)
         {
-            return Coroutines.Any(c => !c.Done && (c.Wait == null || c.Wait is WaitForEndOfFrame
+            return SceneManager.HasReadyScene || Coroutines.Any(c => !c.Done && (c.Wait == null || c.Wait is WaitForEndOfFrame
                 || (c.Wait is WaitForSeconds && Time.timeScale > 0 && c.WaitUntil - Time.time <= horizon)));
         }
 
@@ -392,6 +392,27 @@ namespace UnityEngine
                 childClone._activeSelf = child.gameObject._activeSelf;
             }
             return clone;
+        }
+
+        /// <summary>
+        /// As the engine's serializer does, a new component's serialized lists, strings and serializable
+        /// classes are never null.
+        /// </summary>
+        internal static void FillSerialized(object target, int depth = 0)
+        {
+            foreach (var f in SerializedFields(target.GetType()))
+            {
+                var type = f.FieldType;
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(type) || type.IsValueType || type.IsInterface || type.IsAbstract) continue;
+                if (type == typeof(string)) f.SetValue(target, "");
+                else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                else if (depth < 4 && (type.IsSerializable || typeof(IList).IsAssignableFrom(type)) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                {
+                    var value = Activator.CreateInstance(type, true);
+                    if (!(value is IList)) FillSerialized(value, depth + 1);
+                    f.SetValue(target, value);
+                }
+            }
         }
 
         internal static bool IsSerialized(FieldInfo f) =>

@@ -127,6 +127,7 @@ namespace UnityEngine
                 return _transform;
             }
             var component = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerialized(component);
             Attach(component);
             if (activeInHierarchy) Engine.Awaken(component);
             return component;

@@ -335,6 +335,8 @@ namespace UnityEngine.SceneManagement
             return operation;
         }
 
+        internal static bool HasReadyScene => _pending.Any(o => o.allowSceneActivation);
+
         internal static void ActivatePending()
         {
             var ready = _pending.FirstOrDefault(o => o.allowSceneActivation);

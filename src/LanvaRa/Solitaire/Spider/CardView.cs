@@ -208,9 +208,18 @@ namespace LanvaRa.Solitaire.Spider
             _dragCard.SetSortingOrder(_model.SortingOrder);
         }
 
+        /// <summary>
+        /// A card handed to another pile leaves the move it had in the old one, so that the new
+        /// pile's position is taken.
+        /// </summary>
         private void HandleSetParent(Transform parent)
         {
-            transform.parent = parent;
+            if (transform.parent != parent)
+            {
+                _dragCard.StopMove();
+                SetSide();
+                transform.parent = parent;
+            }
         }
 
         private Transform HandleGetTransform()
