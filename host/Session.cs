@@ -137,7 +137,7 @@ namespace Host
             {
                 Frame();
                 time += FrameTime;
-                quiet = DOTween.TotalPlayingTweens() == 0 && !Engine.HasPendingWork(3f) ? quiet + 1 : 0;
+                quiet = DOTween.TotalPlayingTweens() == 0 && !Engine.HasPendingWork(1.5f) ? quiet + 1 : 0;
             }
         }
         #endregion

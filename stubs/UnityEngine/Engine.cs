@@ -146,13 +146,20 @@ namespace UnityEngine
             }
         }
 
-        private static List<GameObject> Hierarchy(GameObject root)
+        /// <summary>
+        /// The root and its descendants; with activeOnly, children that are inactive themselves are
+        /// left out with their descendants.
+        /// </summary>
+        private static List<GameObject> Hierarchy(GameObject root, bool activeOnly = false)
         {
             var list = new List<GameObject>();
             void Walk(GameObject go)
             {
                 list.Add(go);
-                foreach (var child in go.transform._children.ToArray()) Walk(child.gameObject);
+                foreach (var child in go.transform._children.ToArray())
+                {
+                    if (!activeOnly || child.gameObject._activeSelf) Walk(child.gameObject);
+                }
             }
             Walk(root);
             return list;
@@ -165,9 +172,8 @@ namespace UnityEngine
         {
             bool isActive = go.activeInHierarchy;
             if (wasActive == isActive) return;
-            foreach (var node in Hierarchy(go))
+            foreach (var node in Hierarchy(go, true))
             {
-                if (!node._activeSelf) continue;
                 foreach (var c in node._components.ToArray())
                 {
                     if (c._destroyed || node.activeInHierarchy != isActive) continue;

@@ -26,7 +26,7 @@ namespace LanvaRa.UI
             AlertWindow alertWindow = UIManager.Instance.GetWindow<AlertWindow>();
             alertWindow.Prepare(ScriptLocalization.ALERT_TITLE, ScriptLocalization.RESET_STATS_BODY, ScriptLocalization.YES_BUTTON, ScriptLocalization.NO_BUTTON);
             alertWindow.OnOkButtonClicked += HandleAlertOkClicked;
-            alertWindow.OnCancelButtonClicked += HandleAlertCancelClicked;
+            UIManager.Instance.OnWindowClose += HandleWindowClosed;
             UIManager.Instance.OpenWindow(alertWindow);
         }
 
@@ -47,19 +47,20 @@ namespace LanvaRa.UI
 
         private void HandleAlertOkClicked()
         {
-            AlertWindow alertWindow = UIManager.Instance.GetWindow<AlertWindow>();
-            alertWindow.OnOkButtonClicked -= HandleAlertOkClicked;
-            alertWindow.OnCancelButtonClicked -= HandleAlertCancelClicked;
-
             _deckPlaceManager.ResetStatistics();
             UpdateRows();
         }
 
-        private void HandleAlertCancelClicked()
+        /// <summary>
+        /// However the alert closes (yes, no, Escape or its backdrop), its answer is no longer awaited.
+        /// </summary>
+        private void HandleWindowClosed(UIWindow window)
         {
-            AlertWindow alertWindow = UIManager.Instance.GetWindow<AlertWindow>();
-            alertWindow.OnOkButtonClicked -= HandleAlertOkClicked;
-            alertWindow.OnCancelButtonClicked -= HandleAlertCancelClicked;
+            if (window is AlertWindow)
+            {
+                ((AlertWindow)window).OnOkButtonClicked -= HandleAlertOkClicked;
+                UIManager.Instance.OnWindowClose -= HandleWindowClosed;
+            }
         }
 
         private void UpdateRows()

@@ -123,6 +123,7 @@ namespace LanvaRa.UI
 		{
 			if (_activeWindows.Count > 1)
 			{
+				HandleAlertCancelClicked();
 				CloseWindow(_activeWindows.Pop());
 			}
 			else

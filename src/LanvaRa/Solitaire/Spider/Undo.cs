@@ -29,9 +29,29 @@ namespace LanvaRa.Solitaire.Spider
             }
 
             CardMemorizer[] state = _states.Pop();
+
+            // A pile lets go of its cards only when it is restored, so the piles that give cards back
+            // go first: no card is then taken in by one pile while another still holds it.
+            var gives = new bool[controllers.Length];
             for (int i = 0; i < controllers.Length; i++)
             {
-                controllers[i].RestoreState(state[i]);
+                gives[i] = controllers[i].GetCards().Count > state[i].CardParams.Count;
+            }
+
+            for (int i = 0; i < controllers.Length; i++)
+            {
+                if (gives[i])
+                {
+                    controllers[i].RestoreState(state[i]);
+                }
+            }
+
+            for (int i = 0; i < controllers.Length; i++)
+            {
+                if (!gives[i])
+                {
+                    controllers[i].RestoreState(state[i]);
+                }
             }
 
             return true;
