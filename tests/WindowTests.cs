@@ -134,6 +134,8 @@ namespace Tests
                 "Fewest moves  65", "Current streak  1", "Best streak  1" };
             var stats = OneSuit(session.Run("press Statistics"));
             Assert.All(won, figure => Assert.Contains(figure, stats));
+            Assert.Contains("Social: achievements shown", session.Run("press Achievements"));
+            Assert.Contains("Social: leaderboards shown", session.Run("press Leaderboards"));
 
             var screen = session.Run("press Reset");
             Assert.Contains("Reset all statistics? This cannot be undone.", Window(screen, "AlertWindow"));
