@@ -126,18 +126,14 @@ namespace Host
         }
 
         /// <summary>
-        /// Runs frames until, two frames running, no tween plays and no wait ends soon (a scene
-        /// released for activation loads in the frame after); at most MaxSettleTime seconds.
+        /// Runs frames until no tween plays and no scene load or wait ends soon; at most MaxSettleTime seconds.
         /// </summary>
         public void Settle()
         {
-            float time = 0f;
-            int quiet = 0;
-            while (quiet < 2 && time < MaxSettleTime)
+            for (float time = 0f; time < MaxSettleTime; time += FrameTime)
             {
                 Frame();
-                time += FrameTime;
-                quiet = DOTween.TotalPlayingTweens() == 0 && !Engine.HasPendingWork(1.5f) ? quiet + 1 : 0;
+                if (DOTween.TotalPlayingTweens() == 0 && !Engine.HasPendingWork(1.5f)) return;
             }
         }
         #endregion

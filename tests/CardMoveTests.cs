@@ -7,17 +7,6 @@ namespace Tests
 {
     public class CardMoveTests
     {
-        // Tableau piles, each given by its top cards (bottom first); the rest is padded with 2♥.
-        static string[] Layout(params string[] tops)
-        {
-            return tops.Select((cards, i) =>
-            {
-                var list = cards.Split(' ', System.StringSplitOptions.RemoveEmptyEntries).ToList();
-                while (list.Count < (i < 4 ? 6 : 5)) list.Insert(0, "2♥");
-                return string.Join(" ", list);
-            }).ToArray();
-        }
-
         static int Hud(string screen, string label)
         {
             return int.Parse(Regex.Match(screen, label + @"\s+(\d+)").Groups[1].Value);
@@ -36,7 +25,7 @@ namespace Tests
         public void TapMovesCardOrShakesIt()
         {
             var s = Game.Playing();
-            Game.Deal(s, Layout("9♠ 8♠", "9♠", "5♠"));
+            Game.Deal(s, new[] { "9♠ 8♠", "9♠", "5♠" });
             var screen = s.Run("tap 1");
             Assert.Equal("## ## ## ## 9♠", P(s, "1"));
             Assert.Equal("## ## ## ## ## 9♠ 8♠", P(s, "2"));
@@ -54,7 +43,7 @@ namespace Tests
         {
             var s = Game.Playing();
             Settings(s, "FourSuits");
-            Game.Deal(s, Layout("6♦", "J♠", "6♠", "9♣ A♦ 5♦", "2♠ 10♥", "J♣", "7♣", "7♥", "K♦ 3♥ 4♥ 5♥ 6♥", "2♣ 3♣ 4♣ 5♣ 6♣"));
+            Game.Deal(s, new[] { "6♦", "J♠", "6♠", "9♣ A♦ 5♦", "2♠ 10♥", "J♣", "7♣", "7♥", "K♦ 3♥ 4♥ 5♥ 6♥", "2♣ 3♣ 4♣ 5♣ 6♣" });
             for (int i = 0; i < 4; i++) s.Run("tap 9");
             for (int i = 0; i < 5; i++) s.Run("tap 10");
             Assert.Equal("## ## ## ## 7♥ 6♥ 5♥ 4♥ 3♥", P(s, "8"));
@@ -92,7 +81,7 @@ namespace Tests
         public void DragMovesRunAndIllegalDropSnapsBack()
         {
             var s = Game.Playing();
-            Game.Deal(s, Layout("10♠", "9♠", "8♠"));
+            Game.Deal(s, new[] { "10♠", "9♠", "8♠" });
             s.Run("drag 3 6 2");
             s.Run("drag 2 6 1");
             Assert.Equal("## ## ## ## ## 10♠ 9♠ 8♠", P(s, "1"));
@@ -107,7 +96,7 @@ namespace Tests
         public void DealRowGivesEveryPileACardUnlessRestrictedWithEmptyPile()
         {
             var s = Game.Playing();
-            Game.Deal(s, Layout("9♠", "J♠", "", "", "", "", "", "", "7♠", "2♠ 3♠ 4♠ 5♠ 6♠"), new[] { "8♠ 7♠ 9♠ 9♠ 9♠ 9♠ 9♠ 9♠ A♠ K♠" });
+            Game.Deal(s, new[] { "9♠", "J♠", "", "", "", "", "", "", "7♠", "2♠ 3♠ 4♠ 5♠ 6♠" }, new[] { "8♠ 7♠ 9♠ 9♠ 9♠ 9♠ 9♠ 9♠ A♠ K♠" });
             for (int i = 0; i < 5; i++) s.Run("tap 10");
             Assert.Equal("", P(s, "10"));
             var screen = s.Run("tap R5");
@@ -138,7 +127,7 @@ namespace Tests
         // K♠ Q♠ | J-10 | 9-8 | 7-6 | 5-4 | 3-2 | 9 A after one row; taps join them on pile 1.
         static string FinishRun(Session s)
         {
-            Game.Deal(s, Layout("K♠", "J♠", "9♠", "7♠", "5♠", "3♠", "9♠"), new[] { "Q♠ 10♠ 8♠ 6♠ 4♠ 2♠ A♠" });
+            Game.Deal(s, new[] { "K♠", "J♠", "9♠", "7♠", "5♠", "3♠", "9♠" }, new[] { "Q♠ 10♠ 8♠ 6♠ 4♠ 2♠ A♠" });
             s.Run("tap R5");
             s.Run("tap 2 6");
             s.Run("tap 3 6");
@@ -163,7 +152,7 @@ namespace Tests
         public void UndoRestoresMoveWithPenalties()
         {
             var s = Game.Playing();
-            Game.Deal(s, Layout("8♠", "9♠", "6♠", "7♠"));
+            Game.Deal(s, new[] { "8♠", "9♠", "6♠", "7♠" });
             s.Run("tap 1");
             Assert.Equal(20, Hud(s.Run("tap 3"), "Score"));
             var screen = s.Run("press Undo");
@@ -205,7 +194,7 @@ namespace Tests
         {
             var s = Game.Playing();
             Settings(s, "UnrestrictedUndo");
-            Game.Deal(s, Layout("K♠", "J♠", "9♠", "7♠", "5♠", "3♠", "9♠"), new[] { "Q♠ 10♠ 8♠ 6♠ 4♠ 2♠ A♠" });
+            Game.Deal(s, new[] { "K♠", "J♠", "9♠", "7♠", "5♠", "3♠", "9♠" }, new[] { "Q♠ 10♠ 8♠ 6♠ 4♠ 2♠ A♠" });
             s.Run("tap R5");
             s.Run("tap 2 6");
             Assert.Contains("Sound: UndoMove", s.Run("press Undo"));

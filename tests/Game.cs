@@ -37,10 +37,16 @@ namespace Tests
         /// <summary>
         /// Replays (pause window, Restart) a deal laid out as it comes out: each tableau pile bottom
         /// first ("K♠ Q♠ ... 8♠", 6 cards for piles 1-4, 5 for 5-10; all but the top face down), and
-        /// each deal row R1-R5 as the ten cards it gives piles 1-10. Missing cards are 2♥.
+        /// each deal row R1-R5 as the ten cards it gives piles 1-10. Missing cards are 2♥: a pile
+        /// given by its top cards only has 2♥s under them.
         /// </summary>
         public static void Deal(Session session, string[] piles, string[] rows = null)
         {
+            piles = piles.Select((pile, i) =>
+            {
+                var cards = pile.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                return string.Join(" ", Enumerable.Repeat("2♥", Math.Max(0, (i < 4 ? 6 : 5) - cards.Length)).Concat(cards));
+            }).ToArray();
             var dealt = new List<int>();
             for (int pass = 0; pass < 6; pass++)
             {

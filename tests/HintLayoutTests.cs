@@ -10,20 +10,11 @@ namespace Tests
 {
     public class HintLayoutTests
     {
-        /// <summary>
-        /// A tableau pile of 2♠s (6 cards, or 5) with the given cards on top, the last one face up.
-        /// </summary>
-        private static string Top(string cards, int count = 6)
-        {
-            var top = cards.Split(' ');
-            return string.Join(" ", Enumerable.Repeat("2♠", count - top.Length).Concat(top));
-        }
-
         [Fact]
         public void HintShowsTheMoveCountAndSlidesACopyOfTheRunToItsPile()
         {
             var session = Game.Playing();
-            Game.Deal(session, new[] { Top("9♠"), Top("2♠") }, new[] { "8♠ 10♠" });
+            Game.Deal(session, new[] { "9♠", "2♠" }, new[] { "8♠ 10♠" });
             session.Run("tap R1");
 
             var screen = session.Run("press Hint");
@@ -38,7 +29,7 @@ namespace Tests
         public void RepeatedHintsCountThroughTheMovesAndStartOverWhenTheMovesChange()
         {
             var session = Game.Playing();
-            Game.Deal(session, new[] { Top("9♠"), Top("10♠"), Top("10♠"), Top("4♠ 8♠"), Top("5♠", 5) });
+            Game.Deal(session, new[] { "9♠", "10♠", "10♠", "4♠ 8♠", "5♠" });
 
             var expected = new[] { ("1 of 3", "9♠ -> 2"), ("2 of 3", "9♠ -> 3"), ("3 of 3", "8♠ -> 1"), ("1 of 3", "9♠ -> 2") };
             foreach (var (count, hint) in expected)
@@ -61,7 +52,7 @@ namespace Tests
         {
             var session = Game.Playing();
             // Pile 5 (A 2 3 4 under 5♠) pours onto 6♠ and leaves an empty column.
-            Game.Deal(session, new[] { "", "", "", "", "A♠ 2♠ 3♠ 4♠ 5♠", Top("6♠", 5) });
+            Game.Deal(session, new[] { "", "", "", "", "A♠ 2♠ 3♠ 4♠ 5♠", "6♠" });
             for (int i = 0; i < 5; i++) session.Run("tap 5");
             Assert.Equal("", Game.Pile(session, "5"));
 
@@ -85,7 +76,7 @@ namespace Tests
         public void AutoHintComesAfterFifteenIdleSecondsOnlyWithTheSettingOnAndATouchClearsIt()
         {
             var session = Game.Playing();
-            Game.Deal(session, new[] { Top("9♠"), Top("10♠") });
+            Game.Deal(session, new[] { "9♠", "10♠" });
 
             var screen = session.Run("wait 16");
             Assert.Contains("Move 1 of 1", screen);
