@@ -1,7 +1,8 @@
-// Stand-in for the I2 Localization plug-in: languages and terms from src/Resources/I2Languages.json, the current language, {[NAME]} params, the Localize component and OnLocalizeEvent.
+// Stand-in for the I2 Localization plug-in: languages and terms from src/Resources/I2Languages.json, the current language (kept in the data folder for the next start), {[NAME]} params, the Localize component and OnLocalizeEvent.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using Newtonsoft.Json;
 using TMPro;
@@ -70,13 +71,15 @@ namespace I2.Loc
             {
                 InitializeIfNeeded();
                 if (mCurrentLanguage == null && Sources.Count > 0 && Sources[0].Languages.Count > 0)
-                    SetLanguageAndCode(Sources[0].Languages[0]);
+                    SetLanguageAndCode(FindLanguage(KeptLanguage(), false) ?? Sources[0].Languages[0]);
                 return mCurrentLanguage;
             }
             set
             {
                 InitializeIfNeeded();
                 LanguageData language = FindLanguage(value, true);
+                if (language != null)
+                    KeepLanguage(language.Name);
                 if (language != null && language.Name != mCurrentLanguage)
                 {
                     SetLanguageAndCode(language);
@@ -190,6 +193,23 @@ namespace I2.Loc
         {
             if (Sources.Count == 0)
                 UpdateSources();
+        }
+
+        // The chosen language is kept on the device, in the app's data folder, for the next start.
+        private static string KeptLanguagePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "Language"); }
+        }
+
+        private static string KeptLanguage()
+        {
+            return File.Exists(KeptLanguagePath) ? File.ReadAllText(KeptLanguagePath) : null;
+        }
+
+        private static void KeepLanguage(string name)
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(KeptLanguagePath, name);
         }
 
         private static void SetLanguageAndCode(LanguageData language)

@@ -215,13 +215,16 @@ public class HostJobTests
     {
         var folder = Game.NewFolder();
         var s = Game.Playing(folder);
-        Run(s, "press Settings", "press TwoSuits", "press Done", "press Play", "press NewDeal");
+        Run(s, "press Settings", "press TwoSuits", "select Language 1", "press Done", "press Play", "press NewDeal");
         foreach (var file in new[] { "FirstLoad", "SuitsNumber", "Statistics.txt", "Achievements.txt" })
             Assert.True(File.Exists(Path.Combine(folder, file)), file);
         var achievements = Path.Combine(folder, "Achievements.txt");
         File.WriteAllText(achievements, File.ReadAllText(achievements).Replace("\"Beginner\": 0", "\"Beginner\": 3"));
         s = Game.Start(folder);
         Assert.Equal("HudWindow", Windows(s));
+        Assert.Contains("[Play \"Jouer\"]", Section(s.Screen(), "HudWindow"));
+        Assert.Contains("Language \"Langue\": 0 English <1 French>", s.Run("press Settings"));
+        Run(s, "select Language 0", "press Done");
         var pause = Section(s.Run("press Deck"), "PauseWindow");
         Assert.Contains("[Cancel]", pause);
         Assert.DoesNotMatch("Resume|Restart", pause);
