@@ -78,10 +78,9 @@ namespace I2.Loc
             {
                 InitializeIfNeeded();
                 LanguageData language = FindLanguage(value, true);
-                if (language != null)
-                    KeepLanguage(language.Name);
                 if (language != null && language.Name != mCurrentLanguage)
                 {
+                    KeepLanguage(language.Name);
                     SetLanguageAndCode(language);
                     LocalizeAll(true);
                 }
