@@ -87,7 +87,8 @@ namespace Tests
             Assert.Equal("## ## ## ## ## 10♠ 9♠ 8♠", P(s, "1"));
             Assert.Equal("## ## ## ## 2♠", P(s, "2"));
 
-            s.Run("drag 1 6 4");
+            var screen = s.Run("drag 1 6 4");
+            Assert.Equal(2, Hud(screen, "Moves"));
             Assert.Equal("## ## ## ## ## 10♠ 9♠ 8♠", P(s, "1"));
             Assert.Equal("## ## ## ## ## 2♠", P(s, "4"));
         }

@@ -130,7 +130,8 @@ namespace Tests
             string score = Figure(hud, "Score"), time = Figure(hud, "Time");
             session.Run("press Done");
 
-            var won = new[] { "Wins  1", "Losses  0", "Wins without undo  1", "High score  " + score, "Best time  " + time,
+            // The Restart that lays out the crafted deal gives up the game dealt before it: a loss.
+            var won = new[] { "Wins  1", "Losses  1", "Wins without undo  1", "High score  " + score, "Best time  " + time,
                 "Fewest moves  65", "Current streak  1", "Best streak  1" };
             var stats = OneSuit(session.Run("press Statistics"));
             Assert.All(won, figure => Assert.Contains(figure, stats));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using UnityEngine;
 using I2.Loc;
 
@@ -50,6 +51,7 @@ namespace LanvaRa.UI
 		protected override void Start()
 		{
 			base.Awake();
+			CheckDeviceOrientation();
 
 			// Scale factor is rounded down to two decimals.
 			_scaleFactor = MathHelpers.RoundDown(_rootCanvas.scaleFactor, 2);
@@ -99,7 +101,7 @@ namespace LanvaRa.UI
 			}
 
 			// A fullscreen window first closes the top window, unless only the main page is open.
-			if (window.Mode == WindowMode.Fullscreen && _activeWindows.Count > 0)
+			if (window.Mode == WindowMode.Fullscreen && _activeWindows.Count > 1)
 			{
 				CloseActiveWindow();
 			}
@@ -130,8 +132,8 @@ namespace LanvaRa.UI
 			{
 				AlertWindow alertWindow = GetWindow<AlertWindow>();
 				alertWindow.Prepare(ScriptLocalization.QUIT_TITLE, ScriptLocalization.QUIT_BODY, ScriptLocalization.YES_BUTTON, ScriptLocalization.NO_BUTTON);
-				// Handlers are removed again in both button handlers so repeated Escape presses do
-				// not stack subscriptions.
+				// Handlers are removed again in both button handlers and whenever the alert closes,
+				// so repeated Escape presses do not stack subscriptions.
 				alertWindow.OnOkButtonClicked += HandleAlertOkClicked;
 				alertWindow.OnCancelButtonClicked += HandleAlertCancelClicked;
 				OpenWindow(alertWindow);
@@ -189,13 +191,13 @@ namespace LanvaRa.UI
 		}
 
 		/// <summary>
-		/// Tests the active flag, not the stack, and closing this way leaves the window on the
-		/// stack.
+		/// Tests the active flag, not the stack; closing this way takes the window off the stack.
 		/// </summary>
 		private void GenericToggleWindow(UIWindow window)
 		{
 			if (window.gameObject.activeSelf)
 			{
+				_activeWindows = new Stack<UIWindow>(_activeWindows.Where(w => w != window).Reverse());
 				CloseWindow(window);
 			}
 			else
@@ -205,8 +207,8 @@ namespace LanvaRa.UI
 		}
 
 		/// <summary>
-		/// Unity may call this before Start, so CheckDeviceOrientation fetches the RectTransform
-		/// itself.
+		/// Unity may call this before Start, or not at all before it, so CheckDeviceOrientation
+		/// fetches the RectTransform itself and Start calls it too.
 		/// </summary>
 		private void OnRectTransformDimensionsChange()
 		{

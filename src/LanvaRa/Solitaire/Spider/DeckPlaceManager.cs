@@ -169,6 +169,7 @@ namespace LanvaRa.Solitaire.Spider
         private int _moves;
         private int _score;
         private int _undoCount;
+        private Coroutine _coClearText;
         private Undo _undo = new Undo();
         private bool _isUnrestrictedUndo = true;
         private bool _isUnrestrictedDeal = true;
@@ -554,6 +555,12 @@ namespace LanvaRa.Solitaire.Spider
 
         public void Replay()
         {
+            // Replaying a game in progress is recorded as a loss, as in Play.
+            if (State == GameState.Playing)
+            {
+                UpdateStatisticsLose(_suitCountMode);
+            }
+
             SetSuitMode((SuitCountMode)GameSettings.SuitsNumber);
             SetUnrestrictedDeal(GameSettings.IsUnrestrictedDealOn);
             SetUnrestrictedUndo(GameSettings.IsUnrestrictedUndoOn);
@@ -780,9 +787,12 @@ namespace LanvaRa.Solitaire.Spider
 
         private void OnNeedShowHintText(HintType hintType, int currMove, int moveCount)
         {
-            // A new hint text cancels every coroutine on this object, including a pending clear of
-            // an earlier message and a win dialog still waiting on its delay.
-            StopAllCoroutines();
+            // A new hint text cancels a pending clear of an earlier message, but not a win dialog
+            // still waiting on its delay.
+            if (_coClearText != null)
+            {
+                StopCoroutine(_coClearText);
+            }
 
             if (OnShowHintText != null)
             {
@@ -797,10 +807,13 @@ namespace LanvaRa.Solitaire.Spider
                 MasterAudio.PlaySoundAndForget("WrongMove");
                 OnShowHintText(HintType.UnrestrictedDeal, 0, 0);
 
-                StopAllCoroutines();
+                if (_coClearText != null)
+                {
+                    StopCoroutine(_coClearText);
+                }
                 // The "can't deal" message clears itself after 4 seconds unless another hint text
                 // replaces it first.
-                StartCoroutine(CoWaitAndClearText());
+                _coClearText = StartCoroutine(CoWaitAndClearText());
             }
         }
 

@@ -176,9 +176,6 @@ namespace LanvaRa.Solitaire.Spider
             }
 
             MasterAudio.PlaySoundAndForget("CardMove");
-            // The state is saved before checking whether the move is legal, so a rejected drop
-            // still creates an undo entry and counts a move.
-            _controller.SaveStatesForUndo();
 
             // Dragging a card takes it and every card above it. If the card is not in this pile,
             // the list is empty.
@@ -186,6 +183,8 @@ namespace LanvaRa.Solitaire.Spider
 
             if (deckPlaceModel.CheckCanAddCards(cardModels))
             {
+                // Only a legal drop creates an undo entry and counts a move.
+                _controller.SaveStatesForUndo();
                 RemoveCards(cardModels);
                 deckPlaceModel.AddCards(cardModels);
             }

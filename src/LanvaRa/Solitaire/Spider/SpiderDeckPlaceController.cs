@@ -279,7 +279,7 @@ namespace LanvaRa.Solitaire.Spider
             this.SetLastCard(out preRank, out suit, cardRevealed);
 
             this.ActiveCardCount = 0;
-            if (this._model.CardModels.Count > 1)
+            if (this._model.CardModels.Count > 0)
             {
                 this.ActiveCardCount = 1;
                 bool hideFirstCard = false;
