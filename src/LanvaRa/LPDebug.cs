@@ -11,37 +11,37 @@ namespace LanvaRa
     /// </summary>
     public static class LPDebug
     {
-        [Conditional("ENABLE_DEBUG_LOGGING")]
+        [Conditional(Constants.Settings.DebugModeKey)]
         public static void Log(string message)
         {
             Debug.Log(message);
         }
 
-        [Conditional("ENABLE_DEBUG_LOGGING")]
+        [Conditional(Constants.Settings.DebugModeKey)]
         public static void Log(string message, Object context)
         {
             Debug.Log(message, context);
         }
 
-        [Conditional("ENABLE_DEBUG_LOGGING")]
+        [Conditional(Constants.Settings.DebugModeKey)]
         public static void LogWarning(string message)
         {
             Debug.LogWarning(message);
         }
 
-        [Conditional("ENABLE_DEBUG_LOGGING")]
+        [Conditional(Constants.Settings.DebugModeKey)]
         public static void LogWarning(string message, Object context)
         {
             Debug.LogWarning(message, context);
         }
 
-        [Conditional("ENABLE_DEBUG_LOGGING")]
+        [Conditional(Constants.Settings.DebugModeKey)]
         public static void LogError(string message)
         {
             Debug.LogError(message);
         }
 
-        [Conditional("ENABLE_DEBUG_LOGGING")]
+        [Conditional(Constants.Settings.DebugModeKey)]
         public static void LogError(string message, Object context)
         {
             Debug.LogError(message, context);

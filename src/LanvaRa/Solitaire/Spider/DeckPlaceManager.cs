@@ -853,7 +853,7 @@ namespace LanvaRa.Solitaire.Spider
 
         public void UpdateShareAchievement()
         {
-            _statistics.UpdateAchievement("Share the Fun", 1);
+            _statistics.UpdateAchievement(Constants.Achievements.Share, 1);
         }
         #endregion
     }

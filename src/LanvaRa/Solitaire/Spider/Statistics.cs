@@ -324,13 +324,13 @@ namespace LanvaRa.Solitaire.Spider
 			switch (mode)
 			{
 			case SuitCountMode.OneSuit:
-				return "One Suit Wins";
+				return Constants.Leaderboards.OneSuitWins;
 			case SuitCountMode.TwoSuit:
-				return "Two Suits Wins";
+				return Constants.Leaderboards.TwoSuitsWins;
 			case SuitCountMode.FourSuit:
-				return "Four Suits Wins";
+				return Constants.Leaderboards.FourSuitsWins;
 			}
-			return "One Suit Wins";
+			return Constants.Leaderboards.OneSuitWins;
 		}
 
 		public string GetScoreLeaderboardId(SuitCountMode mode)
@@ -338,13 +338,13 @@ namespace LanvaRa.Solitaire.Spider
 			switch (mode)
 			{
 			case SuitCountMode.OneSuit:
-				return "One Suit Score";
+				return Constants.Leaderboards.OneSuitScore;
 			case SuitCountMode.TwoSuit:
-				return "Two Suits Score";
+				return Constants.Leaderboards.TwoSuitsScore;
 			case SuitCountMode.FourSuit:
-				return "Four Suits Score";
+				return Constants.Leaderboards.FourSuitsScore;
 			}
-			return "One Suit Score";
+			return Constants.Leaderboards.OneSuitScore;
 		}
 
 		/// <summary>
@@ -353,7 +353,7 @@ namespace LanvaRa.Solitaire.Spider
 		public void Save()
 		{
 			// Each record is stored under its mode name, the same key Load and UpdateWin use.
-			using (ES2Writer writer = ES2Writer.Create("Statistics.txt"))
+			using (ES2Writer writer = ES2Writer.Create(Constants.Statistics.Filename))
 			{
 				writer.Write(_oneSuit, SuitCountMode.OneSuit.ToString());
 				writer.Write(_twoSuits, SuitCountMode.TwoSuit.ToString());
@@ -368,14 +368,14 @@ namespace LanvaRa.Solitaire.Spider
 		public void Load()
 		{
 			// On first run, writes a fresh file so later reads find every key.
-			if (!ES2.Exists("Statistics.txt"))
+			if (!ES2.Exists(Constants.Statistics.Filename))
 			{
 				Reset();
 				Save();
 			}
 			else
 			{
-				using (ES2Reader reader = ES2Reader.Create("Statistics.txt"))
+				using (ES2Reader reader = ES2Reader.Create(Constants.Statistics.Filename))
 				{
 					_oneSuit = reader.Read<SuitStatistics>(SuitCountMode.OneSuit.ToString());
 					_twoSuits = reader.Read<SuitStatistics>(SuitCountMode.TwoSuit.ToString());
@@ -421,7 +421,7 @@ namespace LanvaRa.Solitaire.Spider
 			{
 				stat.StreakBest = stat.StreakCurrent;
 
-				UpdateAchievement("Champion", stat.StreakCurrent);
+				UpdateAchievement(Constants.Achievements.Champion, stat.StreakCurrent);
 			}
 
 			// The "<= 0" check covers the first win, when the getter hides the sentinel as 0.
@@ -458,7 +458,7 @@ namespace LanvaRa.Solitaire.Spider
 			}
 			stat.TotalMoves += moves;
 
-			using (ES2Writer writer = ES2Writer.Create("Statistics.txt"))
+			using (ES2Writer writer = ES2Writer.Create(Constants.Statistics.Filename))
 			{
 				writer.Write(stat, suitMode.ToString());
 				writer.Save();
@@ -479,7 +479,7 @@ namespace LanvaRa.Solitaire.Spider
 				stat.StreakCurrent = 0;
 			}
 
-			using (ES2Writer writer = ES2Writer.Create("Statistics.txt"))
+			using (ES2Writer writer = ES2Writer.Create(Constants.Statistics.Filename))
 			{
 				writer.Write(stat, suitMode.ToString());
 				writer.Save();
@@ -503,9 +503,9 @@ namespace LanvaRa.Solitaire.Spider
 			_categorizedAchievements = new Dictionary<string, Achievement>();
 			List<Achievement> achievements = PluginsManager.Instance.Achievements;
 			int count = achievements.Count;
-			if (ES2.Exists("Achievements.txt"))
+			if (ES2.Exists(Constants.Achievements.Filename))
 			{
-				using (ES2Reader reader = ES2Reader.Create("Achievements.txt"))
+				using (ES2Reader reader = ES2Reader.Create(Constants.Achievements.Filename))
 				{
 					for (int i = 0; i < count; i++)
 					{
@@ -518,7 +518,7 @@ namespace LanvaRa.Solitaire.Spider
 			else
 			{
 				// A new file starts every achievement at 0 so later loads find every key.
-				using (ES2Writer writer = ES2Writer.Create("Achievements.txt"))
+				using (ES2Writer writer = ES2Writer.Create(Constants.Achievements.Filename))
 				{
 					for (int i = 0; i < count; i++)
 					{
@@ -541,7 +541,7 @@ namespace LanvaRa.Solitaire.Spider
 			if (!achievement.Unlocked)
 			{
 				achievement.CurrentCount = count;
-				using (ES2Writer writer = ES2Writer.Create("Achievements.txt"))
+				using (ES2Writer writer = ES2Writer.Create(Constants.Achievements.Filename))
 				{
 					writer.Write(achievement.CurrentCount, achievement.Id);
 					writer.Save();
@@ -574,20 +574,20 @@ namespace LanvaRa.Solitaire.Spider
 		/// </summary>
 		public void UpdateWinAchievements(int count)
 		{
-			UpdateAchievement("First Win", count);
-			UpdateAchievement("Beginner", count);
-			UpdateAchievement("Amateur", count);
-			UpdateAchievement("Professional", count);
-			UpdateAchievement("Expert", count);
+			UpdateAchievement(Constants.Achievements.FirstWin, count);
+			UpdateAchievement(Constants.Achievements.Beginner, count);
+			UpdateAchievement(Constants.Achievements.Amateur, count);
+			UpdateAchievement(Constants.Achievements.Professional, count);
+			UpdateAchievement(Constants.Achievements.Expert, count);
 		}
 
 		public void UpdateHighScoreAchievements(int count)
 		{
-			UpdateAchievement("Novice", count);
+			UpdateAchievement(Constants.Achievements.Novice, count);
 
-			UpdateAchievement("Competent", count);
+			UpdateAchievement(Constants.Achievements.Competent, count);
 
-			UpdateAchievement("Veteran", count);
+			UpdateAchievement(Constants.Achievements.Veteran, count);
 		}
 		#endregion
 		#region Leaderboards
