@@ -167,7 +167,7 @@ namespace LanvaRa
             get
             {
                 // Adds a fixed 8 points below the banner so content does not touch it.
-                return BannerSize.y + 8f;
+                return BannerSize.y + Constants.UI.BannerSeparator;
             }
         }
 

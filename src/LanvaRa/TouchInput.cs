@@ -153,7 +153,7 @@ namespace LanvaRa
             {
                 // Fires once after 15 s idle. _isAutoHintShowed blocks repeats until the next
                 // press or blocked deal.
-                if (_lastTouchTime + 15 <= Time.time)
+                if (_lastTouchTime + Constants.Animations.HintAutoShow <= Time.time)
                 {
                     _deckPlaceManager.AutoShowHint();
                     _lastTouchTime = Time.time;

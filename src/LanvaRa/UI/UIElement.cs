@@ -12,7 +12,7 @@ namespace LanvaRa.UI
 	{
 		#region Fields
 		[SerializeField]
-		private float _fadeTime = 0.5f;
+		private float _fadeTime = Constants.UI.FadeTime;
 		protected RectTransform _rectTransform;
 		protected CanvasGroup _group;
 		#endregion

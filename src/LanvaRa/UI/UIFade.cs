@@ -16,10 +16,10 @@ namespace LanvaRa.UI
 		/// SetUpdate(true) lets the fade run while time scale is 0; raycast blocking switches at
 		/// once, not at the end.
 		/// </summary>
-		public void Activate(bool value, float fadeTo = 0.85f)
+		public void Activate(bool value, float fadeTo = Constants.UI.WindowFade)
 		{
 			_image.raycastTarget = value;
-			_image.DOFade(value ? fadeTo : 0f, 0.35f)
+			_image.DOFade(value ? fadeTo : 0f, Constants.UI.WindowTime)
 				.SetEase(Ease.Linear)
 				.SetUpdate(true);
 		}

@@ -57,13 +57,13 @@ namespace LanvaRa.UI
 		{
 			StopFade();
 			_hintText.gameObject.SetActive(true);
-			_fadeTweener = _hintText.DOFade(1f, 0.3f);
+			_fadeTweener = _hintText.DOFade(1f, Constants.Animations.HintFadeTime);
 		}
 
 		private void FadeOut()
 		{
 			StopFade();
-			_fadeTweener = _hintText.DOFade(0f, 0.3f).OnComplete(FadeComplete);
+			_fadeTweener = _hintText.DOFade(0f, Constants.Animations.HintFadeTime).OnComplete(FadeComplete);
 		}
 
 		/// <summary>

@@ -28,12 +28,12 @@ namespace LanvaRa.UI
             // start a second tween.
             if (_isOpened) return;
 
-            if (_fade != null) _fade.Activate(true, 0.85f);
+            if (_fade != null) _fade.Activate(true, Constants.UI.WindowFade);
 
             // SetUpdate(true) runs the tween on unscaled time, so it still plays while the game is
             // paused.
             _rectTransform
-                .DOAnchorPos(Constants.Vector2Consts.Zero, 0.35f)
+                .DOAnchorPos(Constants.Vector2Consts.Zero, Constants.UI.WindowTime)
                 .SetEase(Ease.OutQuad)
                 .SetUpdate(true)
                 .OnComplete(() =>
@@ -52,13 +52,13 @@ namespace LanvaRa.UI
         {
             if (!_isOpened) return;
 
-            if (_fade != null) _fade.Activate(false, 0.85f);
+            if (_fade != null) _fade.Activate(false, Constants.UI.WindowFade);
 
             // Usable height excludes the banner, e.g. 1920 - 150 = 1770 moves the window fully
             // below view.
             Vector2 anchoredPositionDestination = _rectTransform.anchoredPosition + Vector2.down * (UIManager.Instance.ScreenSize.y - PluginsManager.Instance.BannerHeightWithSeparator);
             _rectTransform
-                .DOAnchorPos(anchoredPositionDestination, 0.35f)
+                .DOAnchorPos(anchoredPositionDestination, Constants.UI.WindowTime)
                 .SetEase(Ease.InQuad)
                 .SetUpdate(true)
                 .OnComplete(() =>

@@ -61,7 +61,7 @@ namespace LanvaRa.Solitaire.Spider
                 // come off the score.
                 if (!this.IsFull)
                 {
-                    this._deckPlaceManager.Score -= 100;
+                    this._deckPlaceManager.Score -= Constants.Solitaire.UndoFromStockPenalty;
                 }
                 this._collider.enabled = true;
                 // Stops a deal in progress and opens dealing again, so the restored row can be
@@ -121,7 +121,7 @@ namespace LanvaRa.Solitaire.Spider
                 // there are piles, the later piles get none.
                 if (this._model.CardModels.Count == 0) break;
                 this.MoveComplete(this._model.CardModels[this._model.CardModels.Count - 1]);
-                yield return new WaitForSeconds(0.02f);
+                yield return new WaitForSeconds(Constants.Animations.DealOnePause);
             }
 
             yield return new WaitForSeconds(0.25f);

@@ -378,7 +378,7 @@ namespace LanvaRa.Solitaire.Spider
             // The top edge is reserved for a banner: a percentage of the camera height plus a 0.1
             // unit gap. For example, a height of 10 units and 0.1 gives 1.1, so camSpaceTop = 5 -
             // 1.1 = 3.9.
-            float bannerOffsetY = _mainCamera.SizeInUnits.y * SingletonMonoBehaviour<PluginsManager>.Instance.BannerOffsetPercentage + 0.1f;
+            float bannerOffsetY = _mainCamera.SizeInUnits.y * SingletonMonoBehaviour<PluginsManager>.Instance.BannerOffsetPercentage + Constants.UI.BannerWorldOffset;
             float camSpaceTop = _mainCamera.SizeInUnits.y / 2 - bannerOffsetY;
 
             Vector3 pos = deckPositions.WinDeckPos;
@@ -602,7 +602,7 @@ namespace LanvaRa.Solitaire.Spider
                 MasterAudio.PlaySoundAndForget("UndoMove");
                 Moves++;
                 _undoCount++;
-                Score -= 5;
+                Score -= Constants.Solitaire.UndoPenalty;
             }
         }
 
@@ -699,26 +699,26 @@ namespace LanvaRa.Solitaire.Spider
             _timer.Stop();
             // The time bonus is inversely proportional to whole seconds: 1000000 / 200 s gives
             // 5000. The cast truncates, so a win in under one second divides by zero.
-            int timerScore = 1000000 / (int)_timer.ElapsedTime;
+            int timerScore = Constants.Solitaire.TimeBonus / (int)_timer.ElapsedTime;
 
             int scoreOfMoves = 0;
             switch (_suitCountMode)
             {
                 case SuitCountMode.OneSuit:
-                    scoreOfMoves = 150;
+                    scoreOfMoves = Constants.Solitaire.MaxMovesOneSuit;
                     break;
                 case SuitCountMode.TwoSuit:
-                    scoreOfMoves = 300;
+                    scoreOfMoves = Constants.Solitaire.MaxMovesTwoSuits;
                     break;
                 case SuitCountMode.FourSuit:
-                    scoreOfMoves = 500;
+                    scoreOfMoves = Constants.Solitaire.MaxmovesFourSuits;
                     break;
             }
             // The move bonus is interpolated between 51 moves, which scores the mode's maximum
             // (150, 300 or 500), and 10000 moves, which scores 0. A mode not listed gets a maximum
             // of 0.
-            Range maxOfMoves = new Range(51, scoreOfMoves);
-            Range minOfMoves = new Range(10000, 0);
+            Range maxOfMoves = new Range(Constants.Solitaire.MinMoves, scoreOfMoves);
+            Range minOfMoves = new Range(Constants.Solitaire.MaxMovesBonus, Constants.Solitaire.MinMovesBonus);
             ScoreRanges movesRanges = new ScoreRanges(maxOfMoves, minOfMoves);
             int movesScore = movesRanges.CalculateRelation(_moves);
 
@@ -819,7 +819,7 @@ namespace LanvaRa.Solitaire.Spider
 
         private IEnumerator CoWaitAndClearText()
         {
-            yield return new WaitForSeconds(4f);
+            yield return new WaitForSeconds(Constants.Animations.HintDuration);
             OnNeedShowHintText(HintType.Clear, 0, 0);
         }
         #endregion

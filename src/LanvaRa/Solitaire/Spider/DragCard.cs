@@ -84,7 +84,7 @@ namespace LanvaRa.Solitaire.Spider
                 _animationSequence.Complete(true);
             }
             _animationSequence = DOTween.Sequence();
-            _animationSequence.Append(PunchPositionTween(new Vector3(0.3f, 0f, 0f)));
+            _animationSequence.Append(PunchPositionTween(new Vector3(Constants.Animations.WrongMoveValue, 0f, 0f)));
         }
 
         public void MoveTo(Vector3 pos)
@@ -124,8 +124,8 @@ namespace LanvaRa.Solitaire.Spider
         {
             _rotateSequence = DOTween.Sequence();
             // Each half takes 0.125 s. The side swaps at 90 degrees, while the card is edge-on.
-            _rotateSequence.Append(transform.DORotate(new Vector3(0.0f, 90.0f, 0.0f), 0.25f / 2f).OnComplete(_cardView.SetSide));
-            _rotateSequence.Append(transform.DORotate(new Vector3(0.0f, isFaceDown ? 180 : 0, 0.0f), 0.25f / 2f));
+            _rotateSequence.Append(transform.DORotate(new Vector3(0.0f, 90.0f, 0.0f), Constants.Animations.RotationDuration / 2f).OnComplete(_cardView.SetSide));
+            _rotateSequence.Append(transform.DORotate(new Vector3(0.0f, isFaceDown ? 180 : 0, 0.0f), Constants.Animations.RotationDuration / 2f));
         }
 
         #region Private methods
@@ -157,12 +157,12 @@ namespace LanvaRa.Solitaire.Spider
             _cardView.MoveComplete();
         }
 
-        private Tween PunchPositionTween(Vector3 punch, float duration = 0.4f)
+        private Tween PunchPositionTween(Vector3 punch, float duration = Constants.Animations.WrongMoveDuration)
         {
             return transform.DOPunchPosition(punch, duration).OnComplete(SetPosition);
         }
 
-        private Tween MoveTween(Vector3 endPoint, float duration = 0.25f)
+        private Tween MoveTween(Vector3 endPoint, float duration = Constants.Animations.MoveDuration)
         {
             return transform.DOLocalMove(endPoint, duration).OnComplete(OnMoveComplete);
         }

@@ -85,7 +85,7 @@ namespace LanvaRa.Solitaire.Spider
                 // when it turned, so undo takes them back.
                 if (param.IsFaceDown && !param.CardModel.IsFaceDown)
                 {
-                    this._deckPlaceManager.Score -= 10;
+                    this._deckPlaceManager.Score -= Constants.Solitaire.CardRevealed;
                 }
             }
 
@@ -258,7 +258,7 @@ namespace LanvaRa.Solitaire.Spider
                 // the top card was face down.
                 if (cardRevealed && lastModel.IsFaceDown)
 				{
-                    this._deckPlaceManager.Score += 10;
+                    this._deckPlaceManager.Score += Constants.Solitaire.CardRevealed;
                 }
 
                 lastModel.IsFaceDown = false;
@@ -315,7 +315,7 @@ namespace LanvaRa.Solitaire.Spider
             // Must stay last: it relies on the dimming and face-down flags set above.
             if (this.CheckWinCards(out winCards))
             {
-                this._deckPlaceManager.Score += 130;
+                this._deckPlaceManager.Score += Constants.Solitaire.FoundationCompleted;
                 // The handle doubles as the "animating" flag that CheckCanAddCard and Clear check.
                 this._coMoveWinCards = this.StartCoroutine(this.CoMoveWinCards(winCards));
             }
@@ -346,7 +346,7 @@ namespace LanvaRa.Solitaire.Spider
                 this._model.RemoveCard(cardModel, isNeedReposition);
 
                 controller = this._deckPlaceManager.WinDeckPlaceManager.Deal(cardModel, controller);
-                yield return new WaitForSeconds(0.1f);
+                yield return new WaitForSeconds(Constants.Animations.WinMovePause);
             }
 
             this.CalcCardStates(true);

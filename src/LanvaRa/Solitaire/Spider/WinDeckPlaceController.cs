@@ -28,7 +28,7 @@ namespace LanvaRa.Solitaire.Spider
         {
             if (memorizer.CardParams.Count == 0 && this.CurrCardCount > 0)
             {
-                this._deckPlaceManager.Score -= 130;
+                this._deckPlaceManager.Score -= Constants.Solitaire.FoundationCompleted;
                 if (OnRestoreWinDeckPlace != null) OnRestoreWinDeckPlace.Invoke();
             }
             base.RestoreState(memorizer);
