@@ -15,7 +15,7 @@ namespace LanvaRa
 
 			public static readonly Vector3 Left = Vector3.left;
 			public static readonly Vector3 Right = Vector3.right;
-			public static readonly Vector3 U = Vector3.up;
+			public static readonly Vector3 Up = Vector3.up;
 			public static readonly Vector3 Down = Vector3.down;
 		}
 
@@ -143,7 +143,7 @@ namespace LanvaRa
 			public const int MinMoves = 51;
 			public const int MaxMovesOneSuit = 150;
 			public const int MaxMovesTwoSuits = 300;
-			public const int MaxmovesFourSuits = 500;
+			public const int MaxMovesFourSuits = 500;
 			public const int MaxMovesBonus = 10000;
 			public const int MinMovesBonus = 0;
 		}

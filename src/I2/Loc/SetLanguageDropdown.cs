@@ -8,8 +8,8 @@ namespace I2.Loc
     {
         void OnEnable()
         {
-            var text = GetComponent<Dropdown>();
-            if (text == null)
+            var dropdown = GetComponent<Dropdown>();
+            if (dropdown == null)
                 return;
 
             string LanguageName = LocalizationManager.CurrentLanguage;
@@ -19,29 +19,29 @@ namespace I2.Loc
                 LocalizationManager.UpdateSources();
 
             var languages = LocalizationManager.GetAllLanguages(true);
-            text.ClearOptions();
-            text.AddOptions(languages);
+            dropdown.ClearOptions();
+            dropdown.AddOptions(languages);
             // IndexOf gives -1 when the current language is not in the list.
-            text.value = languages.IndexOf(LanguageName);
+            dropdown.value = languages.IndexOf(LanguageName);
             // Removing before adding keeps repeated enables from registering the handler twice.
             // The handler is added after the value is set.
-            text.onValueChanged.RemoveListener(OnValueChanged);
-            text.onValueChanged.AddListener(OnValueChanged);
+            dropdown.onValueChanged.RemoveListener(OnValueChanged);
+            dropdown.onValueChanged.AddListener(OnValueChanged);
         }
 
         void OnValueChanged(int index)
         {
-            var text = GetComponent<Dropdown>();
+            var dropdown = GetComponent<Dropdown>();
             // A negative index falls back to the first option.
             if (index < 0) 
             {
                 index = 0;
-                text.value = index;
+                dropdown.value = index;
             }
 
             // The option text is the language name itself, so options keep the order returned by
             // GetAllLanguages.
-            LocalizationManager.CurrentLanguage = text.options[index].text;
+            LocalizationManager.CurrentLanguage = dropdown.options[index].text;
         }
     }
 }

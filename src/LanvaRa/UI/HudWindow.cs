@@ -56,7 +56,7 @@ namespace LanvaRa.UI
             GameSettings.OnTimeMovesChanged += HandleTimeMovesChanged;
 
             _deckPlaceManager.OnBackgroundClicked += HandleBackgroundClicked;
-            _deckPlaceManager.OnShowHintText += HandleShotHintText;
+            _deckPlaceManager.OnShowHintText += HandleShowHintText;
             _deckPlaceManager.OnChangedScreenMode += HandleChangeScreenMode;
             _deckPlaceManager.OnGameStateChanged += HandleGameStateChanged;
             _deckPlaceManager.OnTimerValueChanged += HandleTimerTick;
@@ -168,7 +168,7 @@ namespace LanvaRa.UI
             _isBottomPanelVisible = !_isBottomPanelVisible;
         }
 
-        private void HandleShotHintText(HintType hintType, int currMove, int moveCount)
+        private void HandleShowHintText(HintType hintType, int currMove, int moveCount)
         {
             _hintText.ShowHintText(hintType, currMove, moveCount);
         }

@@ -62,18 +62,18 @@ namespace LanvaRa.Solitaire.Spider
 
         private void HandleCardFaceStyleChanged()
         {
-            CardDeck cardsFace;
+            CardDeck cardDeck;
             if (GameSettings.IsBigCardsOn)
             {
-                cardsFace = _cardDecks[0];
+                cardDeck = _cardDecks[0];
             }
             else
             {
-                cardsFace = _cardDecks[1];
+                cardDeck = _cardDecks[1];
             }
 
-            var cardSprites = cardsFace.Sprites;
-            var cardFronts = cardsFace.Prefabs;
+            var cardSprites = cardDeck.Sprites;
+            var cardFronts = cardDeck.Prefabs;
 
             for (int i = 0; i < _allCards.Count; i++)
             {
@@ -88,17 +88,17 @@ namespace LanvaRa.Solitaire.Spider
 
         private void HandleCardBackStyleChanged()
         {
-            CardDeck cardsFace;
+            CardDeck cardDeck;
             if (GameSettings.IsBigCardsOn)
             {
-                cardsFace = _cardDecks[0];
+                cardDeck = _cardDecks[0];
             }
             else
             {
-                cardsFace = _cardDecks[1];
+                cardDeck = _cardDecks[1];
             }
 
-            var cardSprites = cardsFace.Sprites;            
+            var cardSprites = cardDeck.Sprites;            
 
             for (int i = 0; i < _allCards.Count; i++)
             {

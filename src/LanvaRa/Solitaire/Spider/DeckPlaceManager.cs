@@ -701,25 +701,24 @@ namespace LanvaRa.Solitaire.Spider
             // 5000. The cast truncates, so a win in under one second divides by zero.
             int timerScore = Constants.Solitaire.TimeBonus / (int)_timer.ElapsedTime;
 
-            int scoreOfMoves = 0;
+            int maxMoves = 0;
             switch (_suitCountMode)
             {
                 case SuitCountMode.OneSuit:
-                    scoreOfMoves = Constants.Solitaire.MaxMovesOneSuit;
+                    maxMoves = Constants.Solitaire.MaxMovesOneSuit;
                     break;
                 case SuitCountMode.TwoSuit:
-                    scoreOfMoves = Constants.Solitaire.MaxMovesTwoSuits;
+                    maxMoves = Constants.Solitaire.MaxMovesTwoSuits;
                     break;
                 case SuitCountMode.FourSuit:
-                    scoreOfMoves = Constants.Solitaire.MaxmovesFourSuits;
+                    maxMoves = Constants.Solitaire.MaxMovesFourSuits;
                     break;
             }
-            // The move bonus is interpolated between 51 moves, which scores the mode's maximum
-            // (150, 300 or 500), and 10000 moves, which scores 0. A mode not listed gets a maximum
-            // of 0.
-            Range maxOfMoves = new Range(Constants.Solitaire.MinMoves, scoreOfMoves);
-            Range minOfMoves = new Range(Constants.Solitaire.MaxMovesBonus, Constants.Solitaire.MinMovesBonus);
-            ScoreRanges movesRanges = new ScoreRanges(maxOfMoves, minOfMoves);
+            // The move bonus falls linearly from 10000 at 51 moves to 0 at the mode's move limit
+            // (150, 300 or 500). A mode not listed gets a limit of 0.
+            Range movesRange = new Range(Constants.Solitaire.MinMoves, maxMoves);
+            Range bonusRange = new Range(Constants.Solitaire.MaxMovesBonus, Constants.Solitaire.MinMovesBonus);
+            ScoreRanges movesRanges = new ScoreRanges(movesRange, bonusRange);
             int movesScore = movesRanges.CalculateRelation(_moves);
 
             Score += timerScore + movesScore;

@@ -85,8 +85,8 @@ namespace LanvaRa.Solitaire.Spider
         {
             SetSortingOrders();
 
-            var downCardsFound = false;
-            var dimCardsFound = false;
+            var faceUpCardFound = false;
+            var undimmedCardFound = false;
 
             var cardPos = Constants.Vector3Consts.Zero;
 
@@ -102,12 +102,12 @@ namespace LanvaRa.Solitaire.Spider
                     // on z.
                     currCard.SetLocalPosition(new Vector3(0, 0, -1));
                 }
-                else if (downCardsFound)
+                else if (faceUpCardFound)
                 {
                     // After the first face-up card, dimmed cards and any cards before the first
                     // undimmed face-up card take the possibly squeezed dim offset; later undimmed
                     // cards take the normal offset.
-                    if (currCard.IsDimming || !dimCardsFound)
+                    if (currCard.IsDimming || !undimmedCardFound)
                     {
                         currCard.SetLocalPosition(dimCardOffset);
                         cardPos += dimCardOffset;
@@ -128,11 +128,11 @@ namespace LanvaRa.Solitaire.Spider
                 // the spacing of the cards above it.
                 if (!currCard.IsFaceDown)
                 {
-                    downCardsFound = true;
+                    faceUpCardFound = true;
 
                     if (!currCard.IsDimming)
                     {
-                        dimCardsFound = true;
+                        undimmedCardFound = true;
                     }
                 }
             }
@@ -197,8 +197,8 @@ namespace LanvaRa.Solitaire.Spider
         /// </summary>
         private Vector3 CalcOffset(Vector3 dimCardOffset, out int faceUpCardCount)
         {
-            var downCardsFound = false;
-            var dimCardsFound = false;
+            var faceUpCardFound = false;
+            var undimmedCardFound = false;
 
             var offset = Constants.Vector3Consts.Zero;
             faceUpCardCount = 0;
@@ -211,9 +211,9 @@ namespace LanvaRa.Solitaire.Spider
                 if (i == 0)
                 {
                 }
-                else if (downCardsFound)
+                else if (faceUpCardFound)
                 {
-                    if (currCard.IsDimming || !dimCardsFound)
+                    if (currCard.IsDimming || !undimmedCardFound)
                     {
                         offset += dimCardOffset;
                     }
@@ -230,11 +230,11 @@ namespace LanvaRa.Solitaire.Spider
                 if (!currCard.IsFaceDown)
                 {
                     faceUpCardCount++;
-                    downCardsFound = true;
+                    faceUpCardFound = true;
 
                     if (!currCard.IsDimming)
                     {
-                        dimCardsFound = true;
+                        undimmedCardFound = true;
                     }
                 }
             }

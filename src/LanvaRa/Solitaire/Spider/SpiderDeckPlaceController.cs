@@ -101,26 +101,26 @@ namespace LanvaRa.Solitaire.Spider
             }
             else
             {
-                SpiderDeckPlaceController placeManager = null;
+                SpiderDeckPlaceController placeController = null;
 
                 // if can add card then card move
-                placeManager = FindNearestController(cardModel, true);
+                placeController = FindNearestController(cardModel, true);
 
                 // if can't add card and there is not empty place controller
-                if (placeManager == null)
+                if (placeController == null)
                 {
-                    placeManager = this.FindNearestController(cardModel, false);
+                    placeController = this.FindNearestController(cardModel, false);
 
-                    if (placeManager == null)
+                    if (placeController == null)
                     {
-                        placeManager = this.FindNearestEmptyController(cardModel);
+                        placeController = this.FindNearestEmptyController(cardModel);
                     }
                 }
 
                 // success tap to move
-                if (placeManager != null)
+                if (placeController != null)
                 {
-                    TapToMove(cardModel, placeManager);
+                    TapToMove(cardModel, placeController);
                 }
                 // fail tap to move
                 else
@@ -342,7 +342,7 @@ namespace LanvaRa.Solitaire.Spider
                 MasterAudio.PlaySoundAndForget("MoveFoundation");
                 IDeckCardModel cardModel = winCardsList[i];
 
-                bool isNeedReposition = i == winCardsList.Count - 1 ? true : false;
+                bool isNeedReposition = i == winCardsList.Count - 1;
                 this._model.RemoveCard(cardModel, isNeedReposition);
 
                 controller = this._deckPlaceManager.WinDeckPlaceManager.Deal(cardModel, controller);

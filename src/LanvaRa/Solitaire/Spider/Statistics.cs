@@ -9,7 +9,7 @@ namespace LanvaRa.Solitaire.Spider
 	public class SuitStatistics
 	{
 		private int _totalWins = 0;
-		private int _totalWinsWithoutIndo = 0;
+		private int _totalWinsWithoutUndo = 0;
 		private int _totalLosses = 0;
 		private int _highScore;
 		private int _totalScore = 0;
@@ -32,8 +32,8 @@ namespace LanvaRa.Solitaire.Spider
 
 		public int TotalWinsWithoutUndo
 		{
-			get { return _totalWinsWithoutIndo; }
-			set { _totalWinsWithoutIndo = value; }
+			get { return _totalWinsWithoutUndo; }
+			set { _totalWinsWithoutUndo = value; }
 		}
 
 		public int TotalLosses
@@ -252,7 +252,7 @@ namespace LanvaRa.Solitaire.Spider
 		public void Reset()
 		{
 			_totalWins = 0;
-			_totalWinsWithoutIndo = 0;
+			_totalWinsWithoutUndo = 0;
 			_totalLosses = 0;
 			_highScore = int.MinValue;
 			_totalScore = 0;
