@@ -111,17 +111,17 @@ namespace LanvaRa
                 switch (_condition)
                 {
                     case ConditionType.Equal:
-                        return (float)_currentCount / (float)_requiredCount * 100.0f;
+                        return (float)_currentCount / _requiredCount * 100.0f;
                     case ConditionType.Greater:
-                        return (float)_currentCount / (float)_requiredCount * 100.0f;
+                        return (float)_currentCount / _requiredCount * 100.0f;
                     case ConditionType.Less:
-                        return (float)_requiredCount / (float)_currentCount * 100.0f;
+                        return (float)_requiredCount / _currentCount * 100.0f;
                     case ConditionType.GreaterOrEqual:
-                        return (float)_currentCount / (float)_requiredCount * 100.0f;
+                        return (float)_currentCount / _requiredCount * 100.0f;
                     case ConditionType.LessOrEqual:
-                        return (float)_requiredCount / (float)_currentCount * 100.0f;
+                        return (float)_requiredCount / _currentCount * 100.0f;
                     default:
-                        return (float)_currentCount / (float)_requiredCount * 100.0f;
+                        return (float)_currentCount / _requiredCount * 100.0f;
                 }
             }
         }

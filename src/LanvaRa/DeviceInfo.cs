@@ -11,7 +11,7 @@ namespace LanvaRa
 
         public static float Density
         {
-            get { return Screen.dpi / (float)mediumDpi; }
+            get { return Screen.dpi / mediumDpi; }
         }
 
         /// <summary>
@@ -19,7 +19,7 @@ namespace LanvaRa
         /// </summary>
         public static float NativeDensity
         {
-            get { return Screen.dpi / (float)mediumDpi; }
+            get { return Screen.dpi / mediumDpi; }
         }
     }
 

@@ -52,7 +52,7 @@ namespace LanvaRa.Solitaire.Spider
 			{
 				if (_totalWins + _totalLosses > 0)
 				{
-					return ((float)_totalWins) * 100f / ((float)(_totalWins + _totalLosses));
+					return _totalWins * 100f / (_totalWins + _totalLosses);
 				}
 				else
 				{
@@ -143,7 +143,7 @@ namespace LanvaRa.Solitaire.Spider
 			{
 				if (_totalWins > 0)
 				{
-					return _totalTimePlayed / (float) _totalWins;
+					return _totalTimePlayed / _totalWins;
 				}
 				else
 				{
