@@ -1,4 +1,4 @@
-// Hints (job 10) and rotation (job 18), played through the host's commands on crafted one-suit deals.
+// Hints and rotation, played through the host's commands on crafted one-suit deals.
 using System.Collections.Generic;
 using System.Linq;
 using Host;

@@ -1,4 +1,4 @@
-// Host jobs 1-3, 11-14, 17, 19, 20 through the player's commands.
+// Start, deals, the HUD, pause and settings windows, Escape, the browser samples and the kept files, through the player's commands.
 using System;
 using System.Diagnostics;
 using System.IO;

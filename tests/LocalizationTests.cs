@@ -1,4 +1,4 @@
-// Job 15 (the settings' language dropdown), and the I2 components no window uses, built in a running game as a scene would.
+// The settings' language dropdown, and the I2 components no window uses, built in a running game as a scene would.
 using System.Collections.Generic;
 using Host;
 using I2.Loc;

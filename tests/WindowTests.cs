@@ -1,4 +1,4 @@
-// The tutorial (job 1), the win window (job 8) and the statistics window (job 16), played through the
+// The tutorial, the win window and the statistics window, played through the
 // host's commands; the wins come from one crafted one-suit deal and a scripted run of taps.
 using System;
 using System.Linq;
